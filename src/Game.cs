@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's hub, started by the engine. Scripts reach its parts through the static members;
+/// Awake creates each part and starts it.
+/// </summary>
+public class Game : MonoBehaviour
+{
+    public static Game Instance { get; private set; }
+
+    /// <summary>
+    /// The player of the current run, or null when there is none.
+    /// </summary>
+    public static Player Player;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+}

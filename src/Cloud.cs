@@ -15,6 +15,11 @@ public class Cloud
 	public static event Action<bool> OnInit  = (bool a) => { };
 
 	public static void Init(){
+		iCloudManager manager = ISN_Singleton<iCloudManager>.Instance;
+		manager.OnCloudInitAction += OnCloudInitAction;
+		manager.OnCloudDataReceivedAction += OnCloudDataReceivedAction;
+		manager.OnCloudDataChangedAction += OnCloudDataChangedAction;
+		manager.init();
 	}
 
 	public static void SetData(string key, float data){

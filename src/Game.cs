@@ -16,5 +16,7 @@ public class Game : MonoBehaviour
     void Awake()
     {
         Instance = this;
+
+        Cloud.Init();
     }
 }

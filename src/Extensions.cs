@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 public static class Extensions
@@ -15,5 +16,39 @@ public static class Extensions
     public static void SetLocalPos2D(this Transform transform, Vector2 position)
     {
         transform.localPosition = new Vector3(position.x, position.y, transform.localPosition.z);
+    }
+
+    public static void SetAbsoluteRotZ(this Transform transform, float angle)
+    {
+        transform.rotation = Quaternion.Euler(0f, 0f, angle);
+    }
+
+    public static void SetLocalRotZ(this Transform transform, float angle)
+    {
+        transform.localRotation = Quaternion.Euler(0f, 0f, angle);
+    }
+
+    public static float Abs(this float value)
+    {
+        return Math.Abs(value);
+    }
+
+    public static float ClampToCeiling(this float value, float ceiling)
+    {
+        return value > ceiling ? ceiling : value;
+    }
+
+    public static float ClampToFloor(this float value, float floor)
+    {
+        return value < floor ? floor : value;
+    }
+
+    /// <summary>
+    /// Wraps the value into [min, max): with 0 and 360, -270 gives 90 and 800 gives 80.
+    /// </summary>
+    public static float Wrap(this float value, float min, float max)
+    {
+        float range = max - min;
+        return value - range * (float)Math.Floor((value - min) / range);
     }
 }

@@ -13,9 +13,14 @@ public class Game : MonoBehaviour
     /// </summary>
     public static Player Player;
 
+    public static GameCamera Camera { get; private set; }
+    public static EntityManager Entities { get; private set; }
+
     void Awake()
     {
         Instance = this;
+        Camera = new GameObject("Camera").AddComponent<GameCamera>();
+        Entities = new EntityManager();
 
         Cloud.Init();
     }

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameCamera : MonoBehaviour
+{
+    public Vector3 Position
+    {
+        get { return transform.position; }
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The circular track drawn behind a turning tunnel ("trackCircular").
+/// </summary>
+public class LevelDecorationCircle : LevelEntity
+{
+}

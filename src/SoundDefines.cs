@@ -1,0 +1,4 @@
+public static class SoundDefines
+{
+    public const string TURNTABLE_LOOP = "turntableLoop";
+}

@@ -15,6 +15,7 @@ public class Game : MonoBehaviour
 
     public static GameCamera Camera { get; private set; }
     public static EntityManager Entities { get; private set; }
+    public static ProtostarAdManager AdManager { get; private set; }
 
     void Awake()
     {
@@ -22,6 +23,13 @@ public class Game : MonoBehaviour
         Camera = new GameObject("Camera").AddComponent<GameCamera>();
         Entities = new EntityManager();
 
+        AdManager = new GameObject("AdManager").AddComponent<ProtostarAdManager>();
+        AdManager.Init();
         Cloud.Init();
+    }
+
+    void Update()
+    {
+        AdManager.UpdateService();
     }
 }

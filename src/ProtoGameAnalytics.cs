@@ -1,0 +1,19 @@
+using UnityEngine.Analytics;
+
+public static class ProtoGameAnalytics
+{
+    public static void StaticInterstitialStart()
+    {
+        Analytics.CustomEvent("staticInterstitialStart");
+    }
+
+    public static void RewardedVideoStart()
+    {
+        Analytics.CustomEvent("rewardedVideoStart");
+    }
+
+    public static void RewardedVideoComplete()
+    {
+        Analytics.CustomEvent("rewardedVideoComplete");
+    }
+}

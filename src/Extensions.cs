@@ -51,4 +51,23 @@ public static class Extensions
         float range = max - min;
         return value - range * (float)Math.Floor((value - min) / range);
     }
+
+    public static bool IsNull(this object obj)
+    {
+        return obj == null;
+    }
+
+    public static int ClampToCeiling(this int value, int ceiling)
+    {
+        return value > ceiling ? ceiling : value;
+    }
+
+    /// <summary>
+    /// "489049" gives the colour with red 0x48, green 0x90 and blue 0x49.
+    /// </summary>
+    public static Color HexToColor(this string hex)
+    {
+        int rgb = Convert.ToInt32(hex, 16);
+        return new Color(((rgb >> 16) & 255) / 255f, ((rgb >> 8) & 255) / 255f, (rgb & 255) / 255f);
+    }
 }

@@ -305,6 +305,8 @@ public class LiveEvents
     public void Init()
     {
         m_eventIsCurrent = false;
+        m_currentEvent = JsonUtility.FromJson<EventDefinition>(Game.Save.GetStringValue(GameSave.KeyString.EVENT_CURRENT));
+        m_eventState = JsonUtility.FromJson<EventState>(Game.Save.GetStringValue(GameSave.KeyString.EVENT_STATE));
     }
 
     private void DEBUG_SetupManualJson()

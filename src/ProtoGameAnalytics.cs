@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine.Analytics;
 
 public static class ProtoGameAnalytics
@@ -15,5 +16,10 @@ public static class ProtoGameAnalytics
     public static void RewardedVideoComplete()
     {
         Analytics.CustomEvent("rewardedVideoComplete");
+    }
+
+    public static void PostChangedLanguage()
+    {
+        Analytics.CustomEvent("changedLanguage", new Dictionary<string, object> { { "language", StringTable.Language } });
     }
 }

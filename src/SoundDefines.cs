@@ -1,4 +1,0 @@
-public static class SoundDefines
-{
-    public const string TURNTABLE_LOOP = "turntableLoop";
-}

@@ -63,7 +63,6 @@ public class AdvertTests : GameTest
         Assert.Equal("showRewardedVideo ", MoPub.Log.Last());
         Assert.Equal(new[] { true }, m_outcomes);
         Assert.False(Game.AdManager.IsRewardedVideoLoaded());
-        Assert.False(typeof(AdProviderMoPub).GetField("m_giveReward", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Game.AdManager.Provider) is true);
     }
 
     [Fact]

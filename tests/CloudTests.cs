@@ -24,18 +24,20 @@ public class CloudTests : GameTest
     }
 
     [Fact]
-    public void SetValuesAreReadBackAsTextAndAnUnsetKeyAsNull()
+    public void SetValuesAreReadBackAsTextAndAnEmptyOrUnsetKeyAsNull()
     {
         StartGame();
         Cloud.OnRecievedData += OnReceived;
         Cloud.SetData("name", "text");
         Cloud.SetData("score", 2.5f);
+        Cloud.SetData("empty", "");
         Cloud.RequestData("name");
         Cloud.RequestData("score");
+        Cloud.RequestData("empty");
         Cloud.RequestData("never");
         Cloud.OnRecievedData -= OnReceived;
 
-        Assert.Equal(new[] { "name=text", "score=2.5", "never=null" }, m_received);
+        Assert.Equal(new[] { "name=text", "score=2.5", "empty=null", "never=null" }, m_received);
     }
 
     [Fact]

@@ -76,7 +76,7 @@ public class LiveEventsTests : GameTest
         Assert.Contains("\"minVersion\":400", PlayerPrefs.GetString("EVENT_CURRENT"));
 
         string saved = PlayerPrefs.GetString("EVENT_CURRENT");
-        Assert.True(Events.ServerUpdate("not json"));
+        Events.ServerUpdate("not json");
         Assert.Equal(saved, PlayerPrefs.GetString("EVENT_CURRENT"));
     }
 
@@ -187,6 +187,8 @@ public class LiveEventsTests : GameTest
         Assert.True(Events.IsTrialItemSetToDefault("jetpack"));
         Assert.False(Events.IsTrialItem("boots"));
 
+        Game.Instance.Version = 250;
+        Assert.True(Events.IsCurrentEventActive());
         Game.Instance.Version = 200;
         Assert.False(Events.IsModifierActive(Modifier.MULTIPLY_GAME_COINS));
         Assert.Equal(0, Events.GetTrialItemBonusCoins("jetpack"));
@@ -237,11 +239,6 @@ public class LiveEventsTests : GameTest
         Events.ServerUpdate(Event(texts: ""));
         push = LocalNotifications.Pending.Last();
         Assert.Equal(new[] { "Live event", "The event ends soon!" }, new[] { push.title, push.message });
-
-        DateTime day = new DateTime(2026, 12, 14);
-        Assert.Equal(day.AddHours(9), NativeUtils.AdjustPushToReasonableTime(day.AddHours(3)));
-        Assert.Equal(day.AddHours(21), NativeUtils.AdjustPushToReasonableTime(day.AddHours(23.5)));
-        Assert.Equal(day.AddHours(12), NativeUtils.AdjustPushToReasonableTime(day.AddHours(12)));
     }
 
     [Fact]

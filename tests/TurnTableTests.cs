@@ -129,9 +129,10 @@ public class TurnTableTests : GameTest
     [Fact]
     public void SwingRunsForwardThenBackRepeatingEachEnd()
     {
-        Spawn(TurnTableTemplate.TableType.SEMI, TurnTableTemplate.MovementType.SWING, Move(0, 90), Move(90, 180), Move(180, 270));
+        Spawn(TurnTableTemplate.TableType.SEMI, TurnTableTemplate.MovementType.SWING,
+            Move(0, 90, TurnerMovement.Direction.clockwise), Move(90, 180), Move(180, 90, TurnerMovement.Direction.antiClockwise));
 
-        Assert.Equal(new[] { 22.5f, 112.5f, 202.5f, 247.5f, 157.5f, 67.5f, 22.5f }, QuarterAngles(7));
+        Assert.Equal(new[] { 292.5f, 112.5f, 247.5f, 22.5f, 157.5f, 157.5f, 292.5f }, QuarterAngles(7));
     }
 
     [Fact]

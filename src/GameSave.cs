@@ -40,9 +40,4 @@ public class GameSave
         Enum.TryParse(GetStringValue(KeyString.NOTIFICATION_STATE), out state);
         return state;
     }
-
-    public void SetNotificationState(NotificationState state)
-    {
-        SetStringValue(KeyString.NOTIFICATION_STATE, state.ToString());
-    }
 }

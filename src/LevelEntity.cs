@@ -10,11 +10,8 @@ public class LevelEntity : MonoBehaviour
     /// </summary>
     private const float DESPAWN_DISTANCE_BELOW_CAMERA = 30f;
 
-    public bool IsMirrored { get; private set; }
-
     public virtual void SetMirrored(bool mirror)
     {
-        IsMirrored = mirror;
     }
 
     public virtual void SetTemplate(EntityTemplateBase template)

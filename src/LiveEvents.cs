@@ -252,8 +252,8 @@ public class LiveEvents
             {
                 foreach (EventPushNotifications eventPush in eventPushNotifications)
                 {
-                    // Pushes are scheduled on every Init, which runs from both SetupAssets and
-                    // SetNewEvent.
+                    // Pushes are scheduled on every Init, which runs from SetupAssets, SetNewEvent
+                    // and ServerUpdate.
                     eventPush.SetupPush();
                 }
             }
@@ -463,6 +463,7 @@ public class LiveEvents
             {
                 m_currentEvent = newEvent;
                 m_currentEvent.Save();
+                m_currentEvent.Init();
             }
         }
 

@@ -11,7 +11,8 @@ public static class NativeUtils
     private const int SLEEPING_HOUR = 21;
 
     /// <summary>
-    /// A time at night is moved into waking hours: before 9:00 to 9:00, from 21:00 to 21:00.
+    /// A time at night is moved forward to the next 9:00: before 9:00 to 9:00 that day, from 21:00 on
+    /// to 9:00 the next day, so a push never moves into the past.
     /// </summary>
     public static DateTime AdjustPushToReasonableTime(DateTime time)
     {
@@ -21,7 +22,7 @@ public static class NativeUtils
         }
         if (time.Hour >= SLEEPING_HOUR)
         {
-            return time.Date.AddHours(SLEEPING_HOUR);
+            return time.Date.AddDays(1).AddHours(WAKING_HOUR);
         }
         return time;
     }

@@ -36,7 +36,6 @@ public class UIDialog : UIScreen
     public string Title { get; private set; }
     public string Body { get; private set; }
     public Sprite Sprite { get; private set; }
-    public bool HasCloseButton { get; private set; }
     public Dictionary<ButtonPressed, string> Buttons { get; private set; } = new Dictionary<ButtonPressed, string>();
 
     public void ShowDialog(string title, string body, Action<ButtonPressed> callback, string yesKey, string noKey, string cancelKey,
@@ -46,7 +45,6 @@ public class UIDialog : UIScreen
         Title = Localise(title, localise, LocaliseFlags.TITLE);
         Body = Localise(body, localise, LocaliseFlags.BODY);
         Sprite = sprite;
-        HasCloseButton = showCloseButton;
         Buttons = new Dictionary<ButtonPressed, string>();
         AddButton(ButtonPressed.YES, yesKey, localise);
         AddButton(ButtonPressed.NO, noKey, localise);

@@ -199,15 +199,16 @@ public class LiveEventsTests : GameTest
     public void QuestCollectiblesCountUpToThePrize()
     {
         PlayerPrefs.SetInt("STAT_SESSIONS", 3);
-        Sprite logo = new Sprite();
-        Resources.Load<CollectibleTemplate>("LiveEvents/Collectible/collectRose").m_uiSprite = logo;
+        Events.ServerUpdate(Event());
+        Restart();
         Events.ServerUpdate(Event());
         Game.UI.InGame.Show();
         Assert.True(Game.UI.InGame.IsCollectibleCounterShowing);
 
         Events.AddSeasonalCollectible(12);
         Assert.Equal("12 / 20", Events.GetCollectibleCounterText());
-        Assert.Same(logo, Events.GetCollectibleLogo());
+        Assert.NotNull(Events.GetCollectibleLogo());
+        Assert.Same(Resources.Load<Sprite>("UI/Collectibles/collectRose"), Events.GetCollectibleLogo());
         Assert.Equal(12, Game.UI.InGame.CollectibleCount);
         Assert.True(Events.ShouldShowCollectibleCount());
 
@@ -223,16 +224,17 @@ public class LiveEventsTests : GameTest
         Assert.False(Events.ShouldShowCollectibleCount());
         Events.AddSeasonalCollectible(1);
         Assert.Equal(1000, Game.Inventory.GetCurrency("cn"));
-
     }
 
     [Fact]
     public void PushesAreScheduledBeforeTheEndAtAReasonableHour()
     {
-        string output = Capture(() => Events.ServerUpdate(Event(endHours: 50, pushes: "3,60")));
+        DateTime tomorrow = DateTime.Today.AddDays(1);
+        double dueAtHalfPastEleven = (tomorrow.AddHours(23.5) - DateTime.Now).TotalHours;
+        string output = Capture(() => Events.ServerUpdate(Event(endHours: dueAtHalfPastEleven + 3, pushes: "3,60")));
         LocalNotifications.Notification push = Assert.Single(LocalNotifications.Pending);
         Assert.Equal(new[] { "Spring", "Last day" }, new[] { push.title, push.message });
-        Assert.InRange(push.fireTime - NativeUtils.AdjustPushToReasonableTime(DateTime.Now.AddHours(47)), TimeSpan.FromMinutes(-1), TimeSpan.FromMinutes(1));
+        Assert.InRange(push.fireTime - tomorrow.AddDays(1).AddHours(9), TimeSpan.FromMinutes(-1), TimeSpan.FromMinutes(1));
         Assert.Contains("Error: LiveEvents : Failed to set Event Push as date was in the past", output);
 
         ClearSavedEvent();

@@ -129,9 +129,11 @@ public class LiveEvents
             public void Init()
             {
                 // Matches the server string to an enum name. A name not in EventModifierType
-                // throws here, and nothing in Init catches it, so the push setup that follows is
-                // not reached.
-                eventTypeEnum = (EventModifierType)System.Enum.Parse(typeof(EventModifierType), modifierType );
+                // gets a value that matches no type, so this version ignores that modifier.
+                if (!System.Enum.TryParse(modifierType, out eventTypeEnum))
+                {
+                    eventTypeEnum = (EventModifierType)(-1);
+                }
             }
         }
 
@@ -298,7 +300,8 @@ public class LiveEvents
     private const string RESOURCE_PATH_COLLECTIBLE = "LiveEvents/Collectible/";
 
     /// <summary>
-    /// Only SetupAssets sets this to true, and UpdateEvents ends an event only while it is true.
+    /// SetupAssets and SetNewEvent set this to true for an event inside its dates. InitAssets
+    /// spawns collectibles and UpdateEvents ends an event only while it is true.
     /// </summary>
     private bool m_eventIsCurrent = false;
 
@@ -379,7 +382,7 @@ public class LiveEvents
 
         // Needs m_eventState set whenever the event has collectibles, because hasCompleted is read
         // here. A completed event spawns nothing.
-        if (m_currentEvent.NotNull() && m_currentEvent.collectibles.NotNull()  && IsRewardApplicable() && m_eventState.hasCompleted == false )
+        if (m_eventIsCurrent && m_currentEvent.NotNull() && m_currentEvent.collectibles.NotNull()  && IsRewardApplicable() && m_eventState.hasCompleted == false )
         {
             for ( int i = 0; i < m_currentEvent.collectibles.Length; i++ )
             {
@@ -453,9 +456,9 @@ public class LiveEvents
 
         if (newEvent.NotNull())
         {
-            // Only a first event gets a fresh EventState. A later one replaces the definition in
-            // place and keeps the existing progress.
-            if (m_currentEvent.IsNull())
+            // A first event, or one with another id, gets a fresh EventState. A later definition of
+            // the same event replaces it in place and keeps the existing progress.
+            if (m_currentEvent.IsNull() || m_currentEvent.id != newEvent.id)
             {
                 SetNewEvent(newEvent);
             }
@@ -464,6 +467,7 @@ public class LiveEvents
                 m_currentEvent = newEvent;
                 m_currentEvent.Save();
                 m_currentEvent.Init();
+                InitAssets();
             }
         }
 
@@ -498,6 +502,7 @@ public class LiveEvents
             m_eventState.Save();
             m_currentEvent.Save();
             m_currentEvent.Init();
+            m_eventIsCurrent = m_currentEvent.IsApplicable() && m_currentEvent.IsEventNow();
         } else {
             EventState.ClearSave();
             EventDefinition.ClearSave();

@@ -391,8 +391,6 @@ public static class ProtoAnalyticsExperimental
 			break;		
 		}
 		
-		// The network argument is not forwarded. Each share is sent with the fixed network string
-		// "unknown".
-		UnityEngine.Analytics.Experimental.AnalyticsEvent.SocialShare(shareType, "unknown", m_screenVisitParams);
+		UnityEngine.Analytics.Experimental.AnalyticsEvent.SocialShare(shareType, network.ToString(), m_screenVisitParams);
 	}
 } 

@@ -108,16 +108,18 @@ public class TurnTable : EntityTemplated<TurnTableTemplate>
             float angleZ = EvaluateCurrentTween();
 
             // Degrees per second, measured against the world rotation before the new angle is
-            // applied.
-            float speed = (angleZ - m_turnerContainer.rotation.eulerAngles.z) / Time.deltaTime;
+            // applied. The world angle is wrapped to 0..360, so the step is wrapped to -180..180.
+            float speed = (angleZ - m_turnerContainer.rotation.eulerAngles.z).Wrap(-180, 180) / Time.deltaTime;
 
             m_turnerContainer.SetLocalRotZ(angleZ);
             m_tweenTimer += Time.deltaTime;
 
-            // Checked after advancing the timer, so the turn may end slightly short of moveTime;
-            // the last evaluated fraction is below 1.
+            // Checked after advancing the timer, so the turn ends by applying the tween at the full
+            // moveTime.
             if(m_tweenTimer >= Template.m_movements[m_rotArrayPos.current].moveTime)
             {
+                m_tweenTimer = Template.m_movements[m_rotArrayPos.current].moveTime;
+                m_turnerContainer.SetLocalRotZ(EvaluateCurrentTween());
                 ResetTurn();
             }
             
@@ -279,7 +281,7 @@ public class TurnTable : EntityTemplated<TurnTableTemplate>
     }
 
     /// <summary>
-    /// Fraction runs from 0 towards 1 over moveTime; a moveTime of zero divides by zero.
+    /// Fraction runs from 0 to 1 over moveTime; a moveTime of zero divides by zero.
     /// </summary>
     float EvaluateCurrentTween()
     {

@@ -18,6 +18,11 @@ public class UIKongMEBundleBuy : MonoBehaviour {
 		Game.StoreManager.OnProductPurchased += OnProductPurchased;
 	}
 
+	private void OnDestroy()
+	{
+		Game.StoreManager.OnProductPurchased -= OnProductPurchased;
+	}
+
 #region MethodsPublic
 	public void OnEnable()
 	{
@@ -36,7 +41,7 @@ public class UIKongMEBundleBuy : MonoBehaviour {
 	{
 		// Hides the button after any successful purchase once the bundle reward can no longer be
 		// applied.
-		if(result && !Game.Offers.GetKongMeBundle().CanRewardBeApplied())
+		if(result && Game.Offers.GetKongMeBundle().NotNull() && !Game.Offers.GetKongMeBundle().CanRewardBeApplied())
 		{
 			gameObject.SetActive(false);
 		}

@@ -30,5 +30,6 @@ public class WWWTextureLoader : MonoBehaviour {
         } else {
             OnLoad(null);
         }
+        www.Dispose();
     }
 }

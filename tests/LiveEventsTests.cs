@@ -50,9 +50,9 @@ public class LiveEventsTests : GameTest
         return Utils.GetJSMillisFromDateTime(DateTime.UtcNow.AddHours(hours));
     }
 
-    static string Event(double endHours = 48, int minVersion = 0, string texts = "\"txtTitle\":[\"en\",\"Spring\",\"fr\",\"Printemps\"],\"txtIntro\":[\"en\",\"Welcome\"],\"txtOutro\":[\"en\",\"Last day\"],", string pushes = "3")
+    static string Event(double endHours = 48, int minVersion = 0, string texts = "\"txtTitle\":[\"en\",\"Spring\",\"fr\",\"Printemps\"],\"txtIntro\":[\"en\",\"Welcome\"],\"txtOutro\":[\"en\",\"Last day\"],", string pushes = "3", double startHours = -1)
     {
-        return "{\"id\":\"spring\",\"dateStart\":" + Millis(-1) + ",\"dateEnd\":" + Millis(endHours) + ",\"minVersion\":" + minVersion + "," + texts +
+        return "{\"id\":\"spring\",\"dateStart\":" + Millis(startHours) + ",\"dateEnd\":" + Millis(endHours) + ",\"minVersion\":" + minVersion + "," + texts +
             "\"quest\":{\"prizes\":[{\"prizeType\":\"kong\",\"id\":\"cloud\",\"amount\":1},{\"prizeType\":\"currency\",\"id\":\"cn\",\"amount\":1000}],\"collectible\":\"collectRose\",\"amount\":20}," +
             "\"collectibles\":[{\"template\":\"collectRose\",\"spawner\":\"flying\",\"distibution\":\"normal\"}],\"modifiers\":[{\"modifierType\":\"MULTIPLY_GAME_COINS\",\"param\":3}]," +
             "\"trialItems\":[{\"id\":\"jetpack\",\"setDefault\":true,\"bonusCoins\":50}],\"eventPushNotifications\":[" + string.Join(",", pushes.Split(',').Select(h => "{\"timeInHoursFromEnd\":" + h + "}")) + "]}";
@@ -71,9 +71,14 @@ public class LiveEventsTests : GameTest
         Assert.Equal(new[] { false }, m_updates);
 
         Events.AddSeasonalCollectible(2);
-        Events.ServerUpdate(Event(minVersion: 400));
+        Events.ServerUpdate(Event(minVersion: 400).Replace("normal", "rare"));
         Assert.Equal(2, Events.GetNumCollectiblesGot());
         Assert.Contains("\"minVersion\":400", PlayerPrefs.GetString("EVENT_CURRENT"));
+        Assert.Empty(Game.Level.GetSpawnerNormal().Collectibles);
+
+        Events.ServerUpdate(Event().Replace("spring", "summer"));
+        Assert.Equal(0, Events.GetNumCollectiblesGot());
+        Assert.Contains("\"id\":\"summer\"", PlayerPrefs.GetString("EVENT_STATE"));
 
         string saved = PlayerPrefs.GetString("EVENT_CURRENT");
         Events.ServerUpdate("not json");
@@ -101,18 +106,26 @@ public class LiveEventsTests : GameTest
     }
 
     [Fact]
-    public void AnEventSetUpAtStartEndsAfterItsEndDate()
+    public void AnEventSetUpAtStartOrSinceEndsAfterItsEndDateAndAFutureOneSpawnsNothing()
     {
-        Events.ServerUpdate(Event());
-        Restart();
-        Events.ServerUpdate(Event(endHours: -0.5));
-        Engine.Frame();
+        foreach (bool restart in new[] { true, false })
+        {
+            ClearSavedEvent();
+            Events.ServerUpdate(Event());
+            if (restart) Restart();
+            Events.ServerUpdate(Event(endHours: -0.5));
+            m_updates.Clear();
+            Engine.Frame();
 
-        Assert.Equal("", PlayerPrefs.GetString("EVENT_CURRENT"));
-        Assert.Equal("", PlayerPrefs.GetString("EVENT_STATE"));
+            Assert.Equal("", PlayerPrefs.GetString("EVENT_CURRENT"));
+            Assert.Equal("", PlayerPrefs.GetString("EVENT_STATE"));
+            Assert.Empty(Game.Level.GetSpawnerNormal().Collectibles);
+            Assert.Empty(LocalNotifications.Pending);
+            Assert.Equal(new[] { false }, m_updates);
+        }
+
+        Events.ServerUpdate(Event(startHours: 2));
         Assert.Empty(Game.Level.GetSpawnerNormal().Collectibles);
-        Assert.Empty(LocalNotifications.Pending);
-        Assert.Equal(new[] { false }, m_updates);
     }
 
     [Fact]
@@ -170,7 +183,7 @@ public class LiveEventsTests : GameTest
     [Fact]
     public void ModifiersAndTrialItemsNeedThreeSessionsAndTheVersion()
     {
-        Events.ServerUpdate(Event(minVersion: 250));
+        Events.ServerUpdate(Event(minVersion: 250).Replace("\"modifiers\":[", "\"modifiers\":[{\"modifierType\":\"NEW_MODIFIER\",\"param\":2},"));
         Assert.False(Events.IsModifierActive(Modifier.MULTIPLY_GAME_COINS));
         Assert.False(Events.IsTrialItem("jetpack"));
         Restart();

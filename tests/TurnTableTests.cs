@@ -138,7 +138,7 @@ public class TurnTableTests : GameTest
     [Fact]
     public void LoopVolumeFollowsTheTurnSpeedAndParticlesPlayWhileTurning()
     {
-        Spawn(TurnTableTemplate.TableType.QUARTER, TurnTableTemplate.MovementType.CYCLE, Move(0, 90), Move(90, 0, TurnerMovement.Direction.antiClockwise));
+        Spawn(TurnTableTemplate.TableType.QUARTER, TurnTableTemplate.MovementType.CYCLE, Move(0, 270, TurnerMovement.Direction.clockwise), Move(90, 0, TurnerMovement.Direction.antiClockwise));
         SoundGroupVariation loop = Assert.Single(MasterAudio.Playing);
         Assert.Equal(SoundDefines.TURNTABLE_LOOP, loop.SoundName);
         Assert.True(m_particles.isPlaying);
@@ -146,9 +146,10 @@ public class TurnTableTests : GameTest
 
         Engine.Frame(FRAME);
         Engine.Frame(FRAME);
+        Engine.Frame(FRAME);
         Assert.Equal(90f / 200f / 4f, loop.VolumeLevel, 4);
         Engine.Frame(FRAME);
-        Engine.Frame(FRAME);
+        Assert.Equal(270f, m_container.transform.localRotation.eulerAngles.z, 4);
         Assert.False(m_particles.isPlaying);
         Engine.Frame(FRAME);
         Assert.Equal(0f, loop.VolumeLevel);

@@ -71,8 +71,18 @@ public class UIScreensTests : GameTest
         Assert.False(button.gameObject.activeSelf);
         Assert.True(Game.Inventory.HasKong("me"));
 
-        typeof(OfferManager).GetField("m_offers", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Game.Offers, new OfferManager.Offer[0]);
+        FieldInfo offers = typeof(OfferManager).GetField("m_offers", BindingFlags.Instance | BindingFlags.NonPublic);
+        object bundle = offers.GetValue(Game.Offers);
+        offers.SetValue(Game.Offers, new OfferManager.Offer[0]);
         button.gameObject.SetActive(true);
         Assert.Equal("---", price.text);
+        AppStoreBilling.PayPurchases(true);
+        Game.StoreManager.Purchase("kong_me_bundle");
+        Assert.True(button.gameObject.activeSelf);
+
+        offers.SetValue(Game.Offers, bundle);
+        Object.Destroy(button.gameObject);
+        Game.StoreManager.Purchase("kong_me_bundle");
+        AppStoreBilling.PayPurchases(false);
     }
 }

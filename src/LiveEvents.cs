@@ -95,8 +95,8 @@ public class LiveEvents
 		                // Adjust push to a reasonable time
 		                dt = NativeUtils.AdjustPushToReasonableTime(dt);
 
-		                String eventTitle = StringTable.Localise("GAME/LIVE_EVENT_PUSH_DEFAULT_TITLE");
-		                String eventMessage = StringTable.Localise("GAME/LIVE_EVENT_PUSH_DEFAULT_BODY");
+		                string eventTitle = StringTable.Localise("GAME/LIVE_EVENT_PUSH_DEFAULT_TITLE");
+		                string eventMessage = StringTable.Localise("GAME/LIVE_EVENT_PUSH_DEFAULT_BODY");
 		                if(Game.LiveEvents.m_currentEvent.txtTitle != null)
 		                {
 		                    eventTitle = BackendManager.LocaliseFromArray(Game.LiveEvents.m_currentEvent.txtTitle);
@@ -117,7 +117,7 @@ public class LiveEvents
         [Serializable]
         public class Modifier
         {
-            public String modifierType;
+            public string modifierType;
             public float param;
             /// <summary>
             /// JsonUtility neither writes nor reads this field, so it is rebuilt by Init after
@@ -442,7 +442,7 @@ public class LiveEvents
         return m_currentEvent.NotNull() && IsGameVersionValidForEvent() && m_currentEvent.IsEventNow();
     }
 
-    public bool ServerUpdate(String data)
+    public bool ServerUpdate(string data)
     {
         EventDefinition newEvent = null;
         try

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 /// <summary>
 /// Serialized defaults only; editing them here does not change values already saved on existing
@@ -7,19 +6,19 @@ using System;
 /// </summary>
 public class ObstacleDeathGunTemplate : EntityTemplateBase {
 	[SerializeField]
-	public Boolean m_isDouble = false;
+	public bool m_isDouble = false;
 
 	[SerializeField]
-	public Single m_firingTime = 1f;
+	public float m_firingTime = 1f;
 
 	[SerializeField]
-	public Single m_firingInterval = 2f;
+	public float m_firingInterval = 2f;
 
 	[SerializeField]
-	public Single m_hitboxDelay = 0.3f;
+	public float m_hitboxDelay = 0.3f;
 
 	[SerializeField]
-	public Single m_hitboxExtent = 7f;
+	public float m_hitboxExtent = 7f;
 
-	public String m_soundFire = "gameFlames";
+	public string m_soundFire = "gameFlames";
 }

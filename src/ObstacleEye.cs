@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class ObstacleEye : MonoBehaviour {
@@ -12,10 +11,10 @@ public class ObstacleEye : MonoBehaviour {
 	private Sprite m_eyeBlink;
 
 	[SerializeField]
-	private Single m_eyeMoveRadius = 0.18f;
+	private float m_eyeMoveRadius = 0.18f;
 
 	private SpriteRenderer m_pupilSprite;
-	private Single m_eyefixTimer = 0.3f;
+	private float m_eyefixTimer = 0.3f;
 
 	private void Awake() {
 		this.m_pupilSprite = m_eye.GetComponent<SpriteRenderer>();

@@ -8,7 +8,7 @@ public class LiveEvents
     /// Starts as a no-op so invoking it never needs a null check. The argument is true only from
     /// SetupAssets.
     /// </summary>
-    public Action<bool> OnLiveEventUpdated = new Action<bool>((bool a) => { });
+    public Action<bool> OnLiveEventUpdated = (bool a) => { };
 
     /// <summary>
     /// Parsed with JsonUtility, which maps public fields by exact name. JSON keys that match no
@@ -212,8 +212,7 @@ public class LiveEvents
 
         internal bool IsCompletable()
         {
-            bool endOnCompleteBool = true;
-            return endOnComplete == endOnCompleteBool;
+            return endOnComplete;
         }
 
         internal int GetTotalQuestCollectables()
@@ -840,14 +839,14 @@ public class LiveEvents
 
     #region Collectables
 
-    internal void AddSeasonalCollectible(int p)
+    internal void AddSeasonalCollectible(int collected)
     {
         // hasGotPrize makes the prize award happen at most once; after that, further calls do
         // nothing.
         if (m_eventState.NotNull() && m_currentEvent.NotNull() && m_eventState.hasGotPrize == false)
         {
             int count = m_eventState.collectiblesCollected;
-            count += p;
+            count += collected;
 
             // Returns 0 when there is no quest, so any count reaches it.
             int maxCount = m_currentEvent.GetTotalQuestCollectables();
@@ -866,7 +865,7 @@ public class LiveEvents
             }
 
             // The UI gets the unclamped count, but the stored count is clamped. With amount 20, 18
-            // held and p = 3, the UI shows 21, 20 is saved and the prize is awarded.
+            // held and 3 collected, the UI shows 21, 20 is saved and the prize is awarded.
             Game.UI.InGame.UpdateCollectibleCount(count);
 
             m_eventState.collectiblesCollected = count.ClampToCeiling(maxCount);

@@ -281,8 +281,6 @@ public static class ProtoAnalyticsExperimental
 			levelname = DAILY_CHALLENGE_NAME;
 		}
 		
-		int playnumber = (int)Game.Stats.GetStatPersistent("sessions");
-		
 		m_sessionParams[LEVEL] = levelname;
 		
 		// m_sessionParams is cleared again by LevelCompleteNormal, so the start and end events
@@ -307,8 +305,6 @@ public static class ProtoAnalyticsExperimental
 		
 		m_sessionParams[PARAM_SOUND] = Sound.IsSFXEnabled();
 		
-		int playnumber = (int)Game.Stats.GetStatPersistent("sessions");
-		
 		UnityEngine.Analytics.Experimental.AnalyticsEvent.GameOver(NORMAL_LEVEL_NAME,m_sessionParams);		
 	}
 
@@ -323,8 +319,6 @@ public static class ProtoAnalyticsExperimental
 		m_dailyChallengeSessionParams[DAILY_CHALLENGE_COMPLETED] = completedLevel;
 		m_dailyChallengeSessionParams[DAILY_CHALLENGE_BEAT_WORLD_AVERAGE] = beatWorldAverage;
 		m_dailyChallengeSessionParams[DAILY_CHALLENGE_IS_LOGGED_INTO_FB] = Game.Backend.IsLoggedInAndOnFacebook();
-		
-		int playnumber = (int)Game.Stats.GetStatPersistent("sessions");
 		
 		UnityEngine.Analytics.Experimental.AnalyticsEvent.GameOver(DAILY_CHALLENGE_NAME,m_dailyChallengeSessionParams);		
 	}
